@@ -246,7 +246,7 @@ namespace KNmHoeleBD
         }
         /// <summary>
         /// Reconnects with the stored endpoint values and the last login data; a login result of 1
-        /// is raised as a COMException carrying the service's error text.
+        /// is raised as a COMException carrying the login's error text.
         /// </summary>
         private void InicializaServer()
         {
@@ -257,7 +257,8 @@ namespace KNmHoeleBD
         public void Set_Appserver(String valueA, String valueB)
         {
             g_valueA = valueA; g_valueB = valueB;
-            // Each call builds a new channel and does not close the previous one.
+            // Each call builds a new channel and aborts the previous one, which may be faulted.
+            if (com != null) ((ICommunicationObject)com).Abort();
             com = new ServiceWrapper<IKNmHoeleWCF>(valueA, valueB).Channel;
         }
 
@@ -287,12 +288,12 @@ namespace KNmHoeleBD
             catch (CommunicationException e)
             {
                 p_data_out = 0; p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException e)
             {
                 p_data_out = 0; p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (Exception exc)
             {
