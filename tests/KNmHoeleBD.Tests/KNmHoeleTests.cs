@@ -159,7 +159,6 @@ public class KNmHoeleTests : IDisposable
             app = Restart(app, "other");
             COMException e = Assert.Throws<COMException>(() => hoele.EjecutarSQL(new object[] { "q" }, out data, out error));
             Assert.Equal("Wrong user or password for admin", e.Message);
-            Login("secret", 8602);
             app.Kill();
             app.WaitForExit();
             Assert.Equal(1, hoele.ProgramLogin(new object[] { "admin", "secret" }, out data, out error));
