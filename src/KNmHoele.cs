@@ -420,8 +420,7 @@ namespace KNmHoeleBD
             try
             {
                 object[] l_DataIn = (object[])pDataIN;
-                int l_int = com.GenerarRMT(l_DataIn);
-                return l_int;
+                return com.GenerarRMT(l_DataIn);
             }
             catch (FaultException e)
             {
